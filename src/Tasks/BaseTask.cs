@@ -1,0 +1,9 @@
+namespace Messaging.Tasks
+{
+    /// <summary>
+    /// Base of the tasks that actions run within; the actions only hold it.
+    /// </summary>
+    public abstract class BaseTask
+    {
+    }
+}
