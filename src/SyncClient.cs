@@ -123,7 +123,7 @@ namespace Messaging
             catch (Exception ex)
             {
                 if (_closed == 0)
-                    Log.Debug("Connection to " + UserEndPoint + " ended", ex);
+                    Log.Debug("Connection to " + UserEndPoint + " ended: " + ex.Message);
             }
             Close();
         }
