@@ -83,7 +83,10 @@ namespace Messaging
             _tcp = new TcpClient();
             try
             {
-                await _tcp.ConnectAsync(pHostname, pPort);
+                if (pProxySettings == null)
+                    await _tcp.ConnectAsync(pHostname, pPort);
+                else
+                    await Tunnel(pProxySettings);
             }
             catch (Exception ex)
             {
@@ -92,6 +95,27 @@ namespace Messaging
                 return;
             }
             Open();
+        }
+
+        /// <summary>
+        /// Connects to the HTTP proxy and asks it for a tunnel to HostName and Port. The reply is read
+        /// byte by byte up to its empty line, since the server's first bytes may follow in the same packet.
+        /// </summary>
+        private async Task Tunnel(ProxySettings pProxySettings)
+        {
+            await _tcp.ConnectAsync(pProxySettings.HostName, pProxySettings.Port);
+            Stream stream = _tcp.GetStream();
+            String target = HostName + ":" + Port;
+            await stream.WriteAsync(Encoding.ASCII.GetBytes("CONNECT " + target + " HTTP/1.1\r\nHost: " + target + "\r\n\r\n"));
+            String reply = "";
+            byte[] next = new byte[1];
+            while (!reply.EndsWith("\r\n\r\n"))
+            {
+                await stream.ReadExactlyAsync(next);
+                reply += (char)next[0];
+            }
+            if (reply.Split(' ')[1] != "200")
+                throw new IOException("The proxy refused the tunnel: " + reply.Trim());
         }
 
         private void Open()

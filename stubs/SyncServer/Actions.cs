@@ -3,150 +3,81 @@ using Messaging.Enum;
 using Messaging.Messages;
 using Messaging.Messages.Action;
 using Messaging.Messages.Events.Event;
+using Messaging.Messages.Notification;
 using Messaging.Messages.Request;
 using System;
 using System.Collections.Concurrent;
+using Response = Messaging.Messages.Response;
 using Subscribe = Messaging.Messages.Events.Subscribe;
 using UnSubscribe = Messaging.Messages.Events.UnSubscribe;
 
 namespace SyncServer
 {
     /// <summary>
-    /// Answers a request with a plain reply of the given status.
+    /// Answers each request by its Name. Auth logs in any non-empty account name and token: a
+    /// sign-in stand-in that checks no password. Before that, only Ping and Ident are answered OK.
     /// </summary>
-    public class ReplyAction : BaseAction
-    {
-        private readonly ResponseCode _status;
-
-        public ReplyAction(SyncClient pClient, RequestMessage pRequest, ResponseCode pStatus) : base(pClient, pRequest)
-        {
-            _status = pStatus;
-        }
-
-        public override ResponseMessage Start()
-        {
-            return new ResponseMessage(Request.ID, _status);
-        }
-    }
-
-    /// <summary>
-    /// Keeps the Ident as the connection's ClientInfo.
-    /// </summary>
-    public class IdentAction : BaseAction
-    {
-        public IdentAction(SyncClient pClient, RequestMessage pRequest) : base(pClient, pRequest) { }
-
-        public override ResponseMessage Start()
-        {
-            Ident ident = (Ident)Request;
-            Client.ClientInfo = new ClientInfo { ID = ident.LocationID, Version = ident.LocationVersion, Type = ident.LocationType, Name = ident.LocationName };
-            return new ResponseMessage(Request.ID, ResponseCode.OK);
-        }
-    }
-
-    /// <summary>
-    /// Logs in any non-empty account name and token: a sign-in stand-in that checks no password.
-    /// </summary>
-    public class AuthAction : BaseAction
-    {
-        public AuthAction(SyncClient pClient, RequestMessage pRequest) : base(pClient, pRequest) { }
-
-        public override ResponseMessage Start()
-        {
-            Auth auth = (Auth)Request;
-            if (String.IsNullOrEmpty(auth.AccountName) || String.IsNullOrEmpty(auth.Token))
-                return new ResponseMessage(Request.ID, ResponseCode.Unauthorized);
-            Client.AuthContext = new AuthContext { AccountName = auth.AccountName, AuthType = auth.AuthType };
-            return new ResponseMessage(Request.ID, ResponseCode.OK);
-        }
-    }
-
-    /// <summary>
-    /// Logs out the logged-in account.
-    /// </summary>
-    public class LogoutAction : BaseAction
-    {
-        public LogoutAction(SyncClient pClient, RequestMessage pRequest) : base(pClient, pRequest) { }
-
-        public override ResponseMessage Start()
-        {
-            if (((Logout)Request).AccountName != Client.AuthContext.AccountName)
-                return new ResponseMessage(Request.ID, ResponseCode.Unauthorized);
-            Client.AuthContext = null;
-            return new ResponseMessage(Request.ID, ResponseCode.OK);
-        }
-    }
-
-    /// <summary>
-    /// Allows a workspace to one open connection at a time.
-    /// </summary>
-    public class SyncAllowedAction : BaseAction
+    public class RequestAction : BaseAction
     {
         private readonly Server _server;
 
-        public SyncAllowedAction(Server pServer, SyncClient pClient, RequestMessage pRequest) : base(pClient, pRequest)
+        public RequestAction(Server pServer, SyncClient pClient, RequestMessage pRequest) : base(pClient, pRequest)
         {
             _server = pServer;
         }
 
         public override ResponseMessage Start()
         {
-            String workspace = ((Messaging.Messages.Request.SyncAllowed)Request).WorkspaceName;
-            SyncClient holder = _server.SyncHolders.AddOrUpdate(workspace, Client,
-                (pKey, pOld) => pOld.Status == ConnectionStatus.Disconnected ? Client : pOld);
-            bool allowed = holder == Client;
-            return new Messaging.Messages.Response.SyncAllowed(Request.ID, ResponseCode.OK, allowed,
-                allowed ? "Allowed" : "Another connection is syncing " + workspace);
+            if (Client.AuthContext == null && Request.Name != MessageName.Ping && Request.Name != MessageName.Ident
+                && Request.Name != MessageName.Auth)
+                return Reply(ResponseCode.Unauthorized);
+            switch (Request)
+            {
+                case Ident ident:
+                    Client.ClientInfo = new ClientInfo { ID = ident.LocationID, Version = ident.LocationVersion, Type = ident.LocationType, Name = ident.LocationName };
+                    break;
+                case Auth auth:
+                    if (String.IsNullOrEmpty(auth.AccountName) || String.IsNullOrEmpty(auth.Token))
+                        return Reply(ResponseCode.Unauthorized);
+                    Client.AuthContext = new AuthContext { AccountName = auth.AccountName, AuthType = auth.AuthType };
+                    break;
+                case Logout logout:
+                    if (logout.AccountName != Client.AuthContext.AccountName)
+                        return Reply(ResponseCode.Unauthorized);
+                    Client.AuthContext = null;
+                    break;
+                case SyncAllowed syncAllowed:
+                    SyncClient holder = _server.SyncHolders.AddOrUpdate(syncAllowed.WorkspaceName, Client,
+                        (pKey, pOld) => pOld.Status == ConnectionStatus.Disconnected ? Client : pOld);
+                    return new Response.SyncAllowed(Request.ID, ResponseCode.OK, holder == Client,
+                        holder == Client ? "Allowed" : "Another connection is syncing " + syncAllowed.WorkspaceName);
+                case FullSyncRequired fullSync:
+                    bool first = _server.Known.TryAdd(fullSync.WorkspaceName, true);
+                    return new Response.FullSyncRequired(Request.ID, ResponseCode.OK, first,
+                        first ? "First sync of " + fullSync.WorkspaceName : fullSync.WorkspaceName + " was synced before");
+                case Subscribe.WorkspaceUpdated subscribe:
+                    Subscriptions()[(subscribe.WorkspaceName, subscribe.Path)] = true;
+                    break;
+                case UnSubscribe.WorkspaceUpdated unsubscribe:
+                    Subscriptions().TryRemove((unsubscribe.WorkspaceName, unsubscribe.Path), out _);
+                    break;
+            }
+            return Reply(ResponseCode.OK);
+        }
+
+        private ResponseMessage Reply(ResponseCode pStatus)
+        {
+            return new ResponseMessage(Request.ID, pStatus);
+        }
+
+        private ConcurrentDictionary<(String, String), bool> Subscriptions()
+        {
+            return _server.Subscriptions.GetOrAdd(Client, pClient => new ConcurrentDictionary<(String, String), bool>());
         }
     }
 
     /// <summary>
-    /// Requires a full sync the first time a workspace is asked about.
-    /// </summary>
-    public class FullSyncRequiredAction : BaseAction
-    {
-        private readonly Server _server;
-
-        public FullSyncRequiredAction(Server pServer, SyncClient pClient, RequestMessage pRequest) : base(pClient, pRequest)
-        {
-            _server = pServer;
-        }
-
-        public override ResponseMessage Start()
-        {
-            String workspace = ((Messaging.Messages.Request.FullSyncRequired)Request).WorkspaceName;
-            bool first = _server.Known.TryAdd(workspace, true);
-            return new Messaging.Messages.Response.FullSyncRequired(Request.ID, ResponseCode.OK, first,
-                first ? "First sync of " + workspace : workspace + " was synced before");
-        }
-    }
-
-    /// <summary>
-    /// Remembers or forgets a WorkspaceUpdated subscription of the connection.
-    /// </summary>
-    public class SubscriptionAction : BaseAction
-    {
-        private readonly Server _server;
-
-        public SubscriptionAction(Server pServer, SyncClient pClient, RequestMessage pRequest) : base(pClient, pRequest)
-        {
-            _server = pServer;
-        }
-
-        public override ResponseMessage Start()
-        {
-            ConcurrentDictionary<(String, String), bool> subscriptions = _server.Subscriptions.GetOrAdd(Client,
-                pClient => new ConcurrentDictionary<(String, String), bool>());
-            if (Request is Subscribe.WorkspaceUpdated subscribe)
-                subscriptions[(subscribe.WorkspaceName, subscribe.Path)] = true;
-            else if (Request is UnSubscribe.WorkspaceUpdated unsubscribe)
-                subscriptions.TryRemove((unsubscribe.WorkspaceName, unsubscribe.Path), out _);
-            return new ResponseMessage(Request.ID, ResponseCode.OK);
-        }
-    }
-
-    /// <summary>
-    /// Raises a WorkspaceUpdated on every open connection subscribed to its workspace and a path
+    /// Raises a WorkspaceUpdated on every open connection subscribed to its workspace and to a path
     /// that starts the event's path.
     /// </summary>
     public class WorkspaceUpdatedAction : EventAction
@@ -173,7 +104,7 @@ namespace SyncServer
     }
 
     /// <summary>
-    /// Logs Info and LogStatus notifications.
+    /// Logs Info and LogStatus notifications with the sender's name.
     /// </summary>
     public class LogAction : NotificationAction
     {
@@ -182,7 +113,7 @@ namespace SyncServer
         public override void Start()
         {
             String sender = Client.ClientInfo?.Name ?? Client.UserEndPoint.ToString();
-            Log.Info(sender + ": " + (Message is Messaging.Messages.Notification.Info info ? info.Message : Message.GetType().Name));
+            Log.Info(sender + ": " + (Message is Info info ? info.Message : Message.GetType().Name));
         }
     }
 }
