@@ -7,6 +7,7 @@ using Messaging.Messages.Notification;
 using Messaging.Messages.Request;
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using Response = Messaging.Messages.Response;
 using Subscribe = Messaging.Messages.Events.Subscribe;
 using UnSubscribe = Messaging.Messages.Events.UnSubscribe;
@@ -93,13 +94,9 @@ namespace SyncServer
         {
             WorkspaceUpdated updated = (WorkspaceUpdated)Message;
             foreach (var subscriber in _server.Subscriptions)
-                foreach ((String workspace, String path) in subscriber.Value.Keys)
-                    if (subscriber.Key.Status == ConnectionStatus.Connected && workspace == updated.WorkspaceName
-                        && updated.pPath.StartsWith(path))
-                    {
-                        subscriber.Key.raiseEvent(updated);
-                        break;
-                    }
+                if (subscriber.Key.Status == ConnectionStatus.Connected && subscriber.Value.Keys.Any(
+                    pKey => pKey.Item1 == updated.WorkspaceName && updated.pPath.StartsWith(pKey.Item2)))
+                    subscriber.Key.raiseEvent(updated);
         }
     }
 
