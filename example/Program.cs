@@ -41,7 +41,7 @@ namespace Example
             Console.WriteLine("Subscribe: " + (await client.Subscribe(subscribe)).Status);
             client.raiseEvent(new Event.WorkspaceUpdated("Workspace", "/docs/readme.txt", info.ID));
             var received = await updated.Task;
-            Console.WriteLine("WorkspaceUpdated: " + received.WorkspaceName + ", " + received.pPath + ", " + received.LocationID);
+            Console.WriteLine("WorkspaceUpdated: " + received.WorkspaceName + ", " + received.Path + ", " + received.LocationID);
             client.Notify(new Info("Example is done"));
             var unsubscribe = new Messaging.Messages.Events.UnSubscribe.WorkspaceUpdated("Workspace", "/docs");
             Console.WriteLine("UnSubscribe: " + (await client.UnSubscribe(unsubscribe)).Status);

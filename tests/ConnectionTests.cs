@@ -103,7 +103,7 @@ namespace Messaging.Tests
             await client.Subscribe(new Messaging.Messages.Events.Subscribe.WorkspaceUpdated("ws", "/docs"));
             client.raiseEvent(new Event.WorkspaceUpdated("ws", "/docs/a.txt", "test"));
             await client.Request<ResponseMessage>(new Ping());
-            Assert.Equal(("ws", "/docs/a.txt", "test"), (events[0].WorkspaceName, events[0].pPath, events[0].LocationID));
+            Assert.Equal(("ws", "/docs/a.txt", "test"), (events[0].WorkspaceName, events[0].Path, events[0].LocationID));
 
             await client.UnSubscribe(new Messaging.Messages.Events.UnSubscribe.WorkspaceUpdated("ws", "/docs"));
             client.raiseEvent(new Event.WorkspaceUpdated("ws", "/docs/a.txt", "test"));

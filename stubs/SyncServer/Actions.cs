@@ -95,7 +95,7 @@ namespace SyncServer
             WorkspaceUpdated updated = (WorkspaceUpdated)Message;
             foreach (var subscriber in _server.Subscriptions)
                 if (subscriber.Key.Status == ConnectionStatus.Connected && subscriber.Value.Keys.Any(
-                    pKey => pKey.Item1 == updated.WorkspaceName && updated.pPath.StartsWith(pKey.Item2)))
+                    pKey => pKey.Item1 == updated.WorkspaceName && updated.Path.StartsWith(pKey.Item2)))
                     subscriber.Key.raiseEvent(updated);
         }
     }

@@ -4,13 +4,12 @@ using System.Xml.Serialization;
 namespace Messaging.Messages.Events.Event
 {
     /// <summary>
-    /// Event sent to subscribers when a workspace changes. The path is held in the property named
-    /// pPath.
+    /// Event sent to subscribers when a workspace changes under Path.
     /// </summary>
     public class WorkspaceUpdated : EventMessage
     {
         public String WorkspaceName { get; set; }
-        public String pPath { get; set; }
+        public String Path { get; set; }
 
         /// <summary>
         /// ID of the client that notified the change. 
@@ -24,7 +23,7 @@ namespace Messaging.Messages.Events.Event
             :base()
         {
             WorkspaceName = pWorkspaceName;
-            this.pPath = pPath;
+            Path = pPath;
             LocationID = pLocationID;
         }
     }
